@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SettingsBox : MonoBehaviour
+{
+    public bool Visible;
+}
