@@ -13,10 +13,10 @@ public class SimulateButton : ToggleButton
     {
         if (scene.Level.IsSimulating)
         {
-            // winAnim is cleared before it is passed, so a stop through Pressed never plays the
-            // win animation.
-            winAnim = false;
+            // winAnim is passed, then cleared, so only the stop that asked for it plays the win
+            // animation.
             scene.Level.StopSimulation(this.winAnim);
+            winAnim = false;
         }
         else
             scene.Level.StartSimulation();
