@@ -33,7 +33,7 @@ namespace UnityEngine
 
         public Vector3 normalized
         {
-            get { return magnitude > 1e-5f ? this * (1 / magnitude) : zero; }
+            get { return magnitude > 1e-5f ? this / magnitude : zero; }
         }
 
         public static Vector3 Cross(Vector3 a, Vector3 b)
@@ -64,6 +64,11 @@ namespace UnityEngine
         public static Vector3 operator *(float d, Vector3 a)
         {
             return a * d;
+        }
+
+        public static Vector3 operator /(Vector3 a, float d)
+        {
+            return new Vector3(a.x / d, a.y / d, a.z / d);
         }
 
         public override string ToString()
