@@ -9,6 +9,12 @@ public static class Host
 {
     public static void Main(string[] args)
     {
+        if (args.Length == 0)
+        {
+            Console.WriteLine("usage: dotnet run --project host -- LEVEL [BUTTONS]");
+            return;
+        }
+
         var scene = Start(args[0], (args.Length > 1) ? args[1] : string.Empty);
         string line;
         while ((line = Console.ReadLine()) != null)

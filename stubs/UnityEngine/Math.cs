@@ -142,11 +142,30 @@ namespace UnityEngine
         public const float PI = MathF.PI;
         public const float Deg2Rad = MathF.PI / 180;
 
-        public static float Abs(float f) => MathF.Abs(f);
-        public static float Sin(float f) => MathF.Sin(f);
-        public static float Cos(float f) => MathF.Cos(f);
-        public static float Atan2(float y, float x) => MathF.Atan2(y, x);
-        public static int Max(params int[] values) => values.Max();
+        public static float Abs(float f)
+        {
+            return MathF.Abs(f);
+        }
+
+        public static float Sin(float f)
+        {
+            return MathF.Sin(f);
+        }
+
+        public static float Cos(float f)
+        {
+            return MathF.Cos(f);
+        }
+
+        public static float Atan2(float y, float x)
+        {
+            return MathF.Atan2(y, x);
+        }
+
+        public static int Max(params int[] values)
+        {
+            return values.Max();
+        }
 
         public static float Clamp(float value, float min, float max)
         {

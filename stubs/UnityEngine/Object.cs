@@ -92,7 +92,6 @@ namespace UnityEngine
         {
             var component = (Component)System.Activator.CreateInstance(type);
             component.gameObject = this;
-            component.name = name;
             components.Add(component);
             Add(component);
             Call(component, "Awake");
