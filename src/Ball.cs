@@ -38,19 +38,20 @@ public class Ball : MonoBehaviour
 
     private void FixedUpdate()
     {
+        var level = transform.parent.GetComponent<Level>();
         var position = transform.localPosition;
         var radius = Size / 2;
 
         // Roll on, unless the tile ahead stands too high.
         var flat = new Vector3(Velocity.x, 0, Velocity.z);
-        var ahead = TileAt(position + flat + flat.normalized * radius);
+        var ahead = level.TileAt(position + flat + flat.normalized * radius);
         if (ahead != null && ahead.GetHeight() > position.y - radius + StepHeight)
             Velocity = new Vector3(-Velocity.x, Velocity.y, -Velocity.z);
         else
             position += flat;
 
         // Fall onto the top of the tile under the ball, and bounce.
-        var under = TileAt(position);
+        var under = level.TileAt(position);
         var floor = (under == null) ? float.NegativeInfinity : under.GetHeight() + radius;
         if (position.y > floor || Velocity.y > 0)
         {
@@ -91,18 +92,5 @@ public class Ball : MonoBehaviour
         Velocity = (Mathf.Abs(Velocity.x) >= Mathf.Abs(Velocity.z))
             ? new Vector3((Velocity.x < 0) ? -speed : speed, 0, 0)
             : new Vector3(0, 0, (Velocity.z < 0) ? -speed : speed);
-    }
-
-    /// <summary>
-    /// The level's tile whose cell holds the point, or null off the board.
-    /// </summary>
-    private Tile TileAt(Vector3 point)
-    {
-        foreach (Transform child in transform.parent)
-            if (child.GetComponent<Tile>() != null &&
-                Mathf.RoundToInt(child.localPosition.x) == Mathf.RoundToInt(point.x) &&
-                Mathf.RoundToInt(child.localPosition.z) == Mathf.RoundToInt(point.z))
-                return child.GetComponent<Tile>();
-        return null;
     }
 }

@@ -131,13 +131,21 @@ public class Level : MonoBehaviour
     {
         foreach (var ball in balls)
         {
-            var position = ball.transform.localPosition;
-            if (ball.Velocity.magnitude >= 0.001f ||
-                !(tiles[Mathf.RoundToInt(position.z) * Width + Mathf.RoundToInt(position.x)] is FinishTile))
+            if (ball.Velocity.magnitude >= 0.001f || !(TileAt(ball.transform.localPosition) is FinishTile))
                 return;
         }
 
         scene.SimulateButton.StopSimulation(true, true);
+    }
+
+    /// <summary>
+    /// The tile whose cell holds the point, or null off the board.
+    /// </summary>
+    internal Tile TileAt(Vector3 point)
+    {
+        int x = Mathf.RoundToInt(point.x),
+            cell = Mathf.RoundToInt(point.z) * Width + x;
+        return (x < 0 || x >= Width || cell < 0 || cell >= tiles.Count) ? null : tiles[cell];
     }
 
     private Tile PlaceTile(char tileChar, int cell)
