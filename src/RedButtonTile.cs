@@ -39,7 +39,7 @@ public class RedButtonTile : Tile
             Scene.AudioWafer.Play(DynamicBlockTile.Ascending ? AudioWafer.SoundType.DynamicBlockUp : AudioWafer.SoundType.DynamicBlockDown);
 
         if (Scene.Level.CurrentLevelString.ToLower().Contains("n"))
-            Scene.AudioWafer.Play(DynamicReverseBlockTile.State == 0 ? AudioWafer.SoundType.DynamicBlockDown : AudioWafer.SoundType.DynamicReverseBlockDown);
+            Scene.AudioWafer.Play(DynamicReverseBlockTile.State == 0 ? AudioWafer.SoundType.DynamicReverseBlockDown : AudioWafer.SoundType.DynamicBlockUp);
     }
 
     public override void BallExit(Ball ball)

@@ -105,7 +105,7 @@ public class RunTests
 
         // Raised to its middle height by a press, the reverse block turns the ball back.
         output = Run(Board("", "", "", "", "{aiaaana"), 100);
-        Assert.Contains("sound DynamicReverseBlockDown", output);
+        Assert.Contains("sound DynamicBlockUp", output);
         Assert.True(Balls().Single().Velocity.x < 0);
     }
 
