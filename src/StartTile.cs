@@ -76,11 +76,11 @@ public class StartTile : Tile
     {
         base.BallExit(ball);
         ball.StandardizeVelocity();
-        const float percision = 0.005f;
+        const float precision = 0.005f;
 
         // 0.005f is a constant determined through inspection.
-        if (Mathf.Abs(ball.Velocity.x) > percision ||
-           Mathf.Abs(ball.Velocity.z) > percision)
+        if (Mathf.Abs(ball.Velocity.x) > precision ||
+           Mathf.Abs(ball.Velocity.z) > precision)
             interact = false;
     }
 
