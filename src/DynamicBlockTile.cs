@@ -64,7 +64,7 @@ public class DynamicBlockTile : Tile
     {
         base.Reset(tiles);
         Ascending = true;
-        currentHeight = 0.0f;
+        currentHeight = MaxHeight;
     }
 
     /// <summary>
